@@ -1,0 +1,17 @@
+using TorroVia.Core.Enums;
+using TorroVia.Core.Helper;
+using TorroVia.Core.Interfaces;
+using TorroVia.Core.Models;
+using CytaLin.Commons.Interfaces;
+
+namespace TorroVia.Firefox.Models.Settings
+{
+    internal class FirefoxAutofillSetting : BoolSettingBase
+    {
+        public FirefoxAutofillSetting(FirefoxBrowser browser, ICytaLin log, ISetting parentSetting)
+            : base(browser, parentSetting, log, SettingType.Autofill,
+                "signon.autofillForms", true)
+        {
+        }
+    }
+}

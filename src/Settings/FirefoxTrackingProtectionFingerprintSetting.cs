@@ -1,0 +1,17 @@
+using TorroVia.Core.Enums;
+using TorroVia.Core.Helper;
+using TorroVia.Core.Interfaces;
+using TorroVia.Core.Models;
+using CytaLin.Commons.Interfaces;
+
+namespace TorroVia.Firefox.Models.Settings
+{
+    internal class FirefoxTrackingProtectionFingerprintSetting : BoolSettingBase
+    {
+        public FirefoxTrackingProtectionFingerprintSetting(IBrowser browser, ICytaLin log, ISetting parentSetting) :
+            base(browser, parentSetting, log, SettingType.TrackingProtectionFingerprint,
+                "privacy.trackingprotection.fingerprinting.enabled", true)
+        {
+        }
+    }
+}
