@@ -286,9 +286,9 @@ namespace TorroVia.Firefox.Models
                     profilePath = ZlpPathHelper.Combine(EnvironmentHelper.LoggedInAppDataPath,
                         _profilesPath, profilePath);
 
-                    // A missing or unparsable flag is read as false.
-                    bool.TryParse(browserIniFile[profileName, "Default"], out bool isDefaultProfile);
-                    bool.TryParse(browserIniFile[profileName, "IsRelative"], out bool isPathRelative);
+                    // Firefox writes the flags as 1 or 0; a missing or unparsable flag is read as false.
+                    bool isDefaultProfile = IsIniFlagSet(browserIniFile[profileName, "Default"]);
+                    bool isPathRelative = IsIniFlagSet(browserIniFile[profileName, "IsRelative"]);
 
                     if (IsValidProfile(name, profilePath))
                     {
@@ -299,6 +299,11 @@ namespace TorroVia.Firefox.Models
 
             return browserProfiles;
         }
+        private static bool IsIniFlagSet(string value)
+        {
+            return value == "1" || bool.TryParse(value, out bool flag) && flag;
+        }
+
         /// <summary>
         /// Profile folders are expected to contain a dot, as in "abc123.default". A profile without
         /// prefs.js is skipped, so every returned profile has a preferences file to read.

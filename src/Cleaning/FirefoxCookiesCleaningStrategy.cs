@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.Linq;
+using TorroVia.Core.Interfaces;
+using TorroVia.Core.Models;
+using CytaLin.Commons.Interfaces;
+
+namespace TorroVia.Firefox.Models.Cleaning
+{
+    /// <summary>
+    /// Deletes every cookie but those whose host is in the app settings' cookie whitelist.
+    /// </summary>
+    public class FirefoxCookiesCleaningStrategy : ProfileCleaningStrategy
+    {
+        private readonly IAppSettings _appSettings;
+
+        public FirefoxCookiesCleaningStrategy(IBrowser browser, ICytaLin log, IAppSettings appSettings) : base(browser, log)
+        {
+            _appSettings = appSettings;
+        }
+
+        protected override bool CleanProfile(IProfile profile)
+        {
+            var parameters = (_appSettings?.CookieWhitelist ?? Enumerable.Empty<string>())
+                .Select((host, index) => new KeyValuePair<string, object>("@host" + index, host))
+                .ToDictionary(parameter => parameter.Key, parameter => parameter.Value);
+            var sql = "DELETE FROM moz_cookies";
+            if (parameters.Count > 0)
+            {
+                sql += $" WHERE host NOT IN ({string.Join(", ", parameters.Keys)})";
+            }
+
+            return ExecuteSql(profile, "cookies.sqlite", sql, parameters);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace TorroVia.Core.Enums
+{
+    public enum BrowserType
+    {
+        Firefox
+    }
+}

@@ -1,0 +1,15 @@
+namespace TorroVia.Core.Helper
+{
+    public static class UserAgentHelper
+    {
+        /// <summary>
+        /// Ends with the marker that tells an anonymized user agent apart.
+        /// </summary>
+        public static string GetFireFoxAnonymizedString(string version)
+        {
+            var trimmedVersion = version?.Trim();
+            return $"Mozilla/5.0 (Windows NT 10.0; Win64; x64; rv:{trimmedVersion}) Gecko/20100101 " +
+                   $"Firefox/{trimmedVersion} anonymized by Obrotia";
+        }
+    }
+}

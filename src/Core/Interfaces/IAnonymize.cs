@@ -1,0 +1,8 @@
+namespace TorroVia.Core.Interfaces
+{
+    public interface IAnonymize
+    {
+        bool IsUserAgentAnonymized();
+        bool SetUserAgentAnonymized(bool enabled);
+    }
+}

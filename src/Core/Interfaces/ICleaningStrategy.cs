@@ -1,0 +1,7 @@
+namespace TorroVia.Core.Interfaces
+{
+    public interface ICleaningStrategy
+    {
+        bool Clean();
+    }
+}

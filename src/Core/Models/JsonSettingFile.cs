@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using CytaLin.Commons.Interfaces;
+using Newtonsoft.Json.Linq;
+using TorroVia.Core.Helper;
+
+namespace TorroVia.Core.Models
+{
+    /// <summary>
+    /// Setting names are JSONPath expressions; a read gives the first match, a write replaces every
+    /// match.
+    /// </summary>
+    public class JsonSettingFile : SettingFile
+    {
+        public JsonSettingFile(string fullPath, ICytaLin log) : base(fullPath, log,
+            FileHelper.LoadFileContent(fullPath, log))
+        {
+        }
+
+        public override bool ReadBoolSetting(string settingName, bool fallbackValue) => Read(settingName, fallbackValue);
+        public override int ReadIntSetting(string settingName, int fallbackValue) => Read(settingName, fallbackValue);
+        public override string ReadStringSetting(string settingName, string fallbackValue) => Read(settingName, fallbackValue);
+
+        public override bool WriteBoolSetting(string settingName, bool value) => Change(settingName, token => token.Replace(value));
+        public override bool WriteIntSetting(string settingName, int value) => Change(settingName, token => token.Replace(value));
+        public override bool WriteStringSetting(string settingName, string value) => Change(settingName, token => token.Replace(value));
+
+        public override bool RemoveSetting(string settingName)
+        {
+            return Change(settingName, token => (token.Parent is JProperty ? token.Parent : token).Remove());
+        }
+
+        /// <summary>
+        /// The fallback where the content is missing, nothing matches or the value doesn't convert.
+        /// </summary>
+        private T Read<T>(string settingName, T fallbackValue)
+        {
+            try
+            {
+                var token = JToken.Parse(LoadContent()).SelectTokens(settingName).FirstOrDefault();
+                return token == null ? fallbackValue : token.ToObject<T>();
+            }
+            catch (Exception ex)
+            {
+                _log?.Debug($"Could not read {settingName} ({FullPath})", ex);
+                return fallbackValue;
+            }
+        }
+
+        /// <summary>
+        /// False where nothing matches.
+        /// </summary>
+        private bool Change(string settingName, Action<JToken> change)
+        {
+            try
+            {
+                var root = JToken.Parse(LoadContent());
+                var tokens = root.SelectTokens(settingName).ToList();
+                tokens.ForEach(change);
+                return tokens.Count > 0 && WriteNewContentToSettingFile(root.ToString());
+            }
+            catch (Exception ex)
+            {
+                _log?.Error($"Could not write {settingName} ({FullPath})", ex);
+                return false;
+            }
+        }
+    }
+}
