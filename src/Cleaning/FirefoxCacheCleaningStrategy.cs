@@ -7,10 +7,6 @@ using ZetaLongPaths;
 
 namespace TorroVia.Firefox.Models.Cleaning
 {
-    /// <summary>
-    /// Deletes a folder of the profile's local folder, which Firefox keeps under the local
-    /// application data with the same profile folder name.
-    /// </summary>
     public class FirefoxCacheCleaningStrategy : ProfileCleaningStrategy
     {
         private readonly string _folderName;

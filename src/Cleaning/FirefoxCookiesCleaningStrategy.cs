@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using TorroVia.Core.Interfaces;
 using TorroVia.Core.Models;
@@ -6,9 +5,6 @@ using CytaLin.Commons.Interfaces;
 
 namespace TorroVia.Firefox.Models.Cleaning
 {
-    /// <summary>
-    /// Deletes every cookie but those whose host is in the app settings' cookie whitelist.
-    /// </summary>
     public class FirefoxCookiesCleaningStrategy : ProfileCleaningStrategy
     {
         private readonly IAppSettings _appSettings;
@@ -21,8 +17,8 @@ namespace TorroVia.Firefox.Models.Cleaning
         protected override bool CleanProfile(IProfile profile)
         {
             var parameters = (_appSettings?.CookieWhitelist ?? Enumerable.Empty<string>())
-                .Select((host, index) => new KeyValuePair<string, object>("@host" + index, host))
-                .ToDictionary(parameter => parameter.Key, parameter => parameter.Value);
+                .Select((host, index) => new { host, index })
+                .ToDictionary(whitelisted => "@host" + whitelisted.index, whitelisted => (object)whitelisted.host);
             var sql = "DELETE FROM moz_cookies";
             if (parameters.Count > 0)
             {

@@ -4,9 +4,6 @@ namespace TorroVia.Core
 {
     public interface ICookieInformationProvider
     {
-        /// <summary>
-        /// The distinct hosts holding cookies.
-        /// </summary>
         IEnumerable<string> GetCookieHosts();
     }
 }

@@ -7,9 +7,7 @@ namespace ZetaLongPaths
 {
     public static class ZlpPathHelper
     {
-        /// <summary>
-        /// Null parts are left out, so a missing folder leaves a bare file name.
-        /// </summary>
+        // Null parts are left out, so a missing folder leaves a bare file name.
         public static string Combine(params string[] paths)
         {
             return Path.Combine(paths.Where(p => p != null).ToArray());

@@ -6,9 +6,6 @@ namespace TorroVia.Core.Helper
 {
     public static class FileHelper
     {
-        /// <summary>
-        /// The file's text, or null where it can't be read.
-        /// </summary>
         public static string LoadFileContent(string path, ICytaLin log)
         {
             try

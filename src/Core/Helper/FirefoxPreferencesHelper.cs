@@ -4,10 +4,6 @@ using System.Text.RegularExpressions;
 
 namespace TorroVia.Core.Helper
 {
-    /// <summary>
-    /// prefs.js holds one preference a line: user_pref("name", value); with true/false, an integer
-    /// or a "string". A pattern is a regular expression matched against the preference name.
-    /// </summary>
     public static class FirefoxPreferencesHelper
     {
         private static readonly Regex _settingLine = new Regex("^\\s*user_pref\\(\"(?<name>[^\"]*)\",\\s*(?<value>.*)\\);\\s*$");
@@ -22,9 +18,6 @@ namespace TorroVia.Core.Helper
             return int.TryParse(GetRawValue(content, settingName), out var value) ? value : fallbackValue;
         }
 
-        /// <summary>
-        /// The string without its quotes.
-        /// </summary>
         public static string GetFirefoxStringSettingValue(string content, string settingName, string fallbackValue)
         {
             var value = GetRawValue(content, settingName);
@@ -36,9 +29,6 @@ namespace TorroVia.Core.Helper
             return value.Substring(1, value.Length - 2);
         }
 
-        /// <summary>
-        /// Replaces the setting's value, or appends a new line; value is written as given.
-        /// </summary>
         public static string GetNewFirefoxSettingFileString(string content, string settingName, object value)
         {
             var lines = GetLines(content);
@@ -81,9 +71,6 @@ namespace TorroVia.Core.Helper
             return (content ?? "").Split('\n').ToList();
         }
 
-        /// <summary>
-        /// The preference name of a line, or null where it is no preference line.
-        /// </summary>
         private static string GetName(string line)
         {
             var match = _settingLine.Match(line);

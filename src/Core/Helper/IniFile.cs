@@ -30,9 +30,6 @@ namespace TorroVia.Core.Helper
 
         public ICollection<string> Sections => _sections.Keys;
 
-        /// <summary>
-        /// Null where the section or key is absent.
-        /// </summary>
         public string this[string section, string key] =>
             _sections.TryGetValue(section, out var values) && values.TryGetValue(key, out var value) ? value : null;
     }

@@ -6,18 +6,12 @@ namespace TorroVia.Core.Helper
 {
     public static class ProfileSettingHelper
     {
-        /// <summary>
-        /// Null where no profile setting file is loaded, else true only when every profile's value
-        /// (fallbackValue where absent) is true.
-        /// </summary>
+        // Null where no profile setting file is loaded; a profile lacking the setting gives fallbackValue.
         public static bool? GetBoolSettingValueFromAllProfileSettingFiles(IBrowser browser, string settingName, bool fallbackValue)
         {
             return AllProfileSettingFilesMatch(browser, file => file.ReadBoolSetting(settingName, fallbackValue));
         }
 
-        /// <summary>
-        /// True when every file was written; false where there is none.
-        /// </summary>
         public static bool WriteBoolSettingToAllProfileSettingFiles(IBrowser browser, string settingName, bool value)
         {
             return WriteToAllProfileSettingFiles(browser, file => file.WriteBoolSetting(settingName, value));
@@ -29,9 +23,7 @@ namespace TorroVia.Core.Helper
             return files.Count == 0 ? (bool?)null : files.All(check);
         }
 
-        /// <summary>
-        /// Every file is tried, even after one fails.
-        /// </summary>
+        // Every file is tried; false where there is none.
         public static bool WriteToAllProfileSettingFiles(IBrowser browser, Func<ISettingFile, bool> write)
         {
             var results = browser.GetAllProfileSettingFiles().Select(write).ToList();

@@ -2,9 +2,6 @@ namespace TorroVia.Core.Helper
 {
     public static class UserAgentHelper
     {
-        /// <summary>
-        /// Ends with the marker that tells an anonymized user agent apart.
-        /// </summary>
         public static string GetFireFoxAnonymizedString(string version)
         {
             var trimmedVersion = version?.Trim();

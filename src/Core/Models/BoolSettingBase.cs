@@ -5,10 +5,6 @@ using TorroVia.Core.Interfaces;
 
 namespace TorroVia.Core.Models
 {
-    /// <summary>
-    /// A setting on where every profile holds the preference true. A child is enabled only while its
-    /// parent is on, so parents refresh first.
-    /// </summary>
     public abstract class BoolSettingBase : ISetting
     {
         protected readonly IBrowser _browser;
@@ -46,10 +42,7 @@ namespace TorroVia.Core.Models
             return written;
         }
 
-        /// <summary>
-        /// The recommended value where a profile lacks the preference; the contrary of the
-        /// recommendation where no profile setting file is loaded.
-        /// </summary>
+        // The contrary of the recommendation where no profile setting file is loaded.
         protected virtual bool ReadCurrentValue()
         {
             return ProfileSettingHelper.GetBoolSettingValueFromAllProfileSettingFiles(_browser, _settingName,
@@ -61,10 +54,7 @@ namespace TorroVia.Core.Models
             return ProfileSettingHelper.WriteBoolSettingToAllProfileSettingFiles(_browser, _settingName, newValue);
         }
 
-        /// <summary>
-        /// The browser's RecommendationService answer for this setting; fallbackValue only where the
-        /// browser has no service.
-        /// </summary>
+        // fallbackValue only where the browser has no RecommendationService.
         protected bool GetRecommendation(bool fallbackValue)
         {
             var recommendationService = _browser.GetRecommendationService();

@@ -5,10 +5,6 @@ using TorroVia.Core.Interfaces;
 
 namespace TorroVia.Core.Models
 {
-    /// <summary>
-    /// Copies the named files and folders of a profile into a backup folder and back; names the
-    /// profile lacks are skipped.
-    /// </summary>
     public abstract class FileBackupStrategy : IBackupStrategy
     {
         private readonly ICytaLin _log;

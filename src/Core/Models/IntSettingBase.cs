@@ -5,10 +5,6 @@ using TorroVia.Core.Interfaces;
 
 namespace TorroVia.Core.Models
 {
-    /// <summary>
-    /// An integer preference shown as on where every profile holds enabledValue (recommendedValue
-    /// where absent).
-    /// </summary>
     public abstract class IntSettingBase : BoolSettingBase
     {
         private readonly int _recommendedValue;

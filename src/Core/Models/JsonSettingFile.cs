@@ -6,10 +6,6 @@ using TorroVia.Core.Helper;
 
 namespace TorroVia.Core.Models
 {
-    /// <summary>
-    /// Setting names are JSONPath expressions; a read gives the first match, a write replaces every
-    /// match.
-    /// </summary>
     public class JsonSettingFile : SettingFile
     {
         public JsonSettingFile(string fullPath, ICytaLin log) : base(fullPath, log,
@@ -30,9 +26,6 @@ namespace TorroVia.Core.Models
             return Change(settingName, token => (token.Parent is JProperty ? token.Parent : token).Remove());
         }
 
-        /// <summary>
-        /// The fallback where the content is missing, nothing matches or the value doesn't convert.
-        /// </summary>
         private T Read<T>(string settingName, T fallbackValue)
         {
             try
@@ -47,9 +40,6 @@ namespace TorroVia.Core.Models
             }
         }
 
-        /// <summary>
-        /// False where nothing matches.
-        /// </summary>
         private bool Change(string settingName, Action<JToken> change)
         {
             try

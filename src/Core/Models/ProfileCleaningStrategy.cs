@@ -8,10 +8,7 @@ using TorroVia.Core.Interfaces;
 
 namespace TorroVia.Core.Models
 {
-    /// <summary>
-    /// Cleans every profile of the browser. A missing file or database counts as clean and is not
-    /// created.
-    /// </summary>
+    // A missing file or database counts as clean and is not created.
     public abstract class ProfileCleaningStrategy : ICleaningStrategy
     {
         protected readonly IBrowser _browser;
@@ -23,9 +20,6 @@ namespace TorroVia.Core.Models
             _log = log;
         }
 
-        /// <summary>
-        /// Every profile is tried; true when all succeeded.
-        /// </summary>
         public bool Clean()
         {
             return _browser.GetProfiles().Select(CleanProfile).ToList().All(cleaned => cleaned);
@@ -49,9 +43,6 @@ namespace TorroVia.Core.Models
             });
         }
 
-        /// <summary>
-        /// Runs sql on the database file in the profile folder, with the given named parameters.
-        /// </summary>
         protected bool ExecuteSql(IProfile profile, string databaseFileName, string sql,
             IDictionary<string, object> parameters = null)
         {

@@ -5,9 +5,6 @@ using TorroVia.Core.Interfaces;
 
 namespace TorroVia.Core.Models
 {
-    /// <summary>
-    /// Holds the file's content in memory; a write changes the file and the held content.
-    /// </summary>
     public abstract class SettingFile : ISettingFile
     {
         protected readonly ICytaLin _log;

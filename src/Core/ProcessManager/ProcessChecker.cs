@@ -11,9 +11,6 @@ namespace TorroVia.Core.ProcessManager
             return Process.GetProcessesByName(processName).Length > 0;
         }
 
-        /// <summary>
-        /// Asks each process to close its main window, then kills what still runs after a short wait.
-        /// </summary>
         public static void ExitAndKillProcess(string processName, ICytaLin log)
         {
             foreach (var process in Process.GetProcessesByName(processName))

@@ -3,9 +3,6 @@ using TorroVia.Core.Enums;
 
 namespace TorroVia.Core.Service
 {
-    /// <summary>
-    /// Lets the app replace a setting's own recommended value.
-    /// </summary>
     public class RecommendationService
     {
         private readonly Dictionary<SettingType, bool> _recommendations = new Dictionary<SettingType, bool>();

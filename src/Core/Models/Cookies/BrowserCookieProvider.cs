@@ -5,9 +5,6 @@ using TorroVia.Core.Interfaces;
 
 namespace TorroVia.Core.Models.Cookies
 {
-    /// <summary>
-    /// The distinct cookie hosts of all the browser's profiles.
-    /// </summary>
     public class BrowserCookieProvider : ICookieInformationProvider
     {
         private readonly IBrowser _browser;

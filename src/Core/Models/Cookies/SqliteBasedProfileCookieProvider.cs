@@ -6,9 +6,6 @@ using Mono.Data.Sqlite;
 
 namespace TorroVia.Core.Models.Cookies
 {
-    /// <summary>
-    /// Reads the distinct cookie hosts of one profile's cookie database.
-    /// </summary>
     public class SqliteBasedProfileCookieProvider : ICookieInformationProvider
     {
         private readonly string _databasePath;
@@ -24,9 +21,6 @@ namespace TorroVia.Core.Models.Cookies
             _log = log;
         }
 
-        /// <summary>
-        /// Empty where the database is missing or unreadable; a missing database is not created.
-        /// </summary>
         public IEnumerable<string> GetCookieHosts()
         {
             var hosts = new List<string>();

@@ -4,10 +4,6 @@ using TorroVia.Core.Interfaces;
 
 namespace TorroVia.Core.Models.Extensions
 {
-    /// <summary>
-    /// Asks the browser's profiles: every one when checkForAllProfiles, else any one; false without
-    /// profiles.
-    /// </summary>
     public class BrowserExtensionInfoProvider : IBrowserExtensionInfoProvider
     {
         private readonly IBrowser _browser;
