@@ -134,8 +134,11 @@ namespace TorroVia.Firefox.Models
                 return null;
             }
 
-            var path = key.GetValue("Path");
-            return path?.ToString();
+            using (key)
+            {
+                var path = key.GetValue("Path");
+                return path?.ToString();
+            }
         }
 
         private string GetFirefoxVersion()
@@ -169,10 +172,10 @@ namespace TorroVia.Firefox.Models
 
                         try
                         {
-                            // Only the first two characters count, so "64.0 (x64 en-US)" gives 64.
-                            // A single-digit major such as "9.0" fails to parse and is skipped,
+                            // The digits before the first "." count, so "64.0 (x64 en-US)" gives 64
+                            // and "120.0 (x64 en-US)" gives 120. Names without a "." are skipped,
                             // and names that tie on the major keep the first one seen.
-                            int majorVersionOfKey = Int32.Parse(subKeyName.Substring(0, 2));
+                            int majorVersionOfKey = Int32.Parse(subKeyName.Substring(0, subKeyName.IndexOf('.')));
 
                             if (majorVersionOfKey > currentMaxVersionValue)
                             {
@@ -189,14 +192,16 @@ namespace TorroVia.Firefox.Models
                     // last key in registryKeys with a match wins.
                     if (!string.IsNullOrEmpty(currentVersion))
                     {
-                        // Keeps six characters and drops "(": "64.0 (x64 en-US)" becomes "64.0 "
-                        // with a trailing space, and "64.0.1 (x64)" becomes "64.0.1". A name
-                        // shorter than six characters throws here and is caught below, leaving
-                        // null.
-                        result = currentVersion.Substring(0, 6);
+                        // Keeps the major and four more characters and drops "(": "64.0 (x64 en-US)"
+                        // becomes "64.0 " with a trailing space, and "120.0.1 (x64)" becomes
+                        // "120.0.1". A name too short for that throws here and is caught below,
+                        // leaving null.
+                        result = currentVersion.Substring(0, currentVersion.IndexOf('.') + 4);
                         result = result.Replace("(", "");
                     }
                 }
+
+                registryKeys.ForEach(key => key?.Dispose());
             }
             catch (Exception ex)
             {
@@ -210,10 +215,13 @@ namespace TorroVia.Firefox.Models
         {
             foreach (string registryKey in _registryKeys)
             {
-                if (RegistryViewHelper.Get32BitOr64BitRegistryKey(registryKey,
-                        RegistryHive.CurrentUser) != null)
+                using (var key = RegistryViewHelper.Get32BitOr64BitRegistryKey(registryKey,
+                        RegistryHive.CurrentUser))
                 {
-                    return true;
+                    if (key != null)
+                    {
+                        return true;
+                    }
                 }
             }
             return false;

@@ -49,9 +49,9 @@ namespace TorroVia.Firefox.Models
 
         public override bool WriteStringSetting(string settingName, string value)
         {
-            // Wrapped in double quotes to form a JavaScript string literal. Quotes or backslashes
-            // inside value are not escaped.
-            return WriteSetting(settingName, "\"" + value + "\"");
+            // Wrapped in double quotes to form a JavaScript string literal, with backslashes and
+            // quotes inside value escaped.
+            return WriteSetting(settingName, "\"" + value.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
         }
 
         public override bool RemoveSetting(string settingName)

@@ -22,6 +22,9 @@ namespace TorroVia.Firefox.Tests
             Assert.Equal(BrowserType.Firefox, browser.GetBrowserType());
             Assert.StartsWith("https://", browser.BrowserDownloadUrl);
 
+            Registry.CurrentUser.CreateSubKey(@"Software\Mozilla\Mozilla Firefox\120.0.1 (x64 en-US)").Close();
+            Assert.Equal("120.0.1", NewBrowser().GetVersion());
+
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Mozilla");
             Assert.False(NewBrowser().IsInstalled());
         }

@@ -32,6 +32,9 @@ namespace TorroVia.Firefox.Tests
             var reread = new FirefoxSettingFile(prefs, this);
             Assert.Equal(Pref("a.bool", "false") + Pref("a.string", "\"y z\"") + Pref("d", 1), reread.Content);
             Assert.Equal(1, reread.ReadIntSetting("d", 0));
+            Assert.True(reread.WriteStringSetting("e", "C:\\a \"b\""));
+            Assert.EndsWith(Pref("e", "\"C:\\\\a \\\"b\\\"\""), File.ReadAllText(prefs));
+            Assert.Equal("C:\\a \"b\"", reread.ReadStringSetting("e", null));
 
             var missing = new FirefoxSettingFile(Path.Combine(Root, "missing.js"), this);
             Assert.False(missing.ContentLoaded);

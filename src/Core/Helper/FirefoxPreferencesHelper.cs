@@ -26,7 +26,7 @@ namespace TorroVia.Core.Helper
                 return fallbackValue;
             }
 
-            return value.Substring(1, value.Length - 2);
+            return Regex.Replace(value.Substring(1, value.Length - 2), "\\\\([\\\\\"])", "$1");
         }
 
         public static string GetNewFirefoxSettingFileString(string content, string settingName, object value)
