@@ -447,18 +447,18 @@ namespace TorroVia.Firefox.Models
         {
             // If no install path is found, the combined path has no folder and File.Exists rejects
             // it, so the method logs and returns without starting anything.
-            string zipFileName = ZlpPathHelper.Combine(GetBrowserInstallPath(), _processName + ".exe");
+            string executablePath = ZlpPathHelper.Combine(GetBrowserInstallPath(), _processName + ".exe");
 
-            if (!File.Exists(zipFileName))
+            if (!File.Exists(executablePath))
             {
-                _log?.Error($"Firefox executable not found ({zipFileName})");
+                _log?.Error($"Firefox executable not found ({executablePath})");
                 return;
             }
             try
             {
                 ProcessStartInfo psi = new ProcessStartInfo
                 {
-                    FileName = zipFileName,
+                    FileName = executablePath,
                     Arguments = args,
                     UseShellExecute = false
                 };
@@ -474,7 +474,7 @@ namespace TorroVia.Firefox.Models
             }
             catch (Exception exception)
             {
-                _log?.Error($"Error while starting Firefox process ({zipFileName} {args})", exception);
+                _log?.Error($"Error while starting Firefox process ({executablePath} {args})", exception);
             }
         }
 
