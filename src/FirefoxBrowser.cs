@@ -427,16 +427,16 @@ namespace TorroVia.Firefox.Models
 
             settings.Add(new FirefoxSendTelemetryDataSetting(this, _log, null));
 
-            var browsingProtectionSetting = new FirefoxTrackingProtectionSetting(this, _log, null);
-            settings.Add(browsingProtectionSetting);
+            var trackingProtectionSetting = new FirefoxTrackingProtectionSetting(this, _log, null);
+            settings.Add(trackingProtectionSetting);
 
-            settings.Add(new FirefoxTrackingProtectionCookiesSetting(this, _log, browsingProtectionSetting));
+            settings.Add(new FirefoxTrackingProtectionCookiesSetting(this, _log, trackingProtectionSetting));
 
-            settings.Add(new FirefoxTrackingProtectionCryptominingSetting(this, _log, browsingProtectionSetting));
+            settings.Add(new FirefoxTrackingProtectionCryptominingSetting(this, _log, trackingProtectionSetting));
 
-            settings.Add(new FirefoxTrackingProtectionFingerprintSetting(this, _log, browsingProtectionSetting));
+            settings.Add(new FirefoxTrackingProtectionFingerprintSetting(this, _log, trackingProtectionSetting));
 
-            settings.Add(new FirefoxTrackingProtectionTrackingContentSetting(this, _log, browsingProtectionSetting));
+            settings.Add(new FirefoxTrackingProtectionTrackingContentSetting(this, _log, trackingProtectionSetting));
 
             settings.ForEach(s => s.Refresh());
 
