@@ -339,7 +339,7 @@ namespace TorroVia.Firefox.Models
         {
             if (path.ToUpper().EndsWith(_profilesString))
             {
-                path = path.Substring(0, path.Length - (_profilesString).Length);
+                path = path.Substring(0, path.Length - _profilesString.Length);
             }
             else if (path.ToUpper().EndsWith(_profilesString + "\\"))
             {
