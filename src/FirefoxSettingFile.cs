@@ -38,7 +38,7 @@ namespace TorroVia.Firefox.Models
 
         public override bool WriteIntSetting(string settingName, int value)
         {
-            return WriteSetting(settingName, value.ToString().ToLower());
+            return WriteSetting(settingName, value.ToString());
         }
 
         public override string ReadStringSetting(string settingName, string fallbackValue)
