@@ -146,9 +146,9 @@ namespace TorroVia.Firefox.Models
             string result = null;
 
             // Firefox saves an entry (i.e. 64.0 (x64 en-US)) for every update
+            var registryKeys = new List<RegistryKey>();
             try
             {
-                var registryKeys = new List<RegistryKey>();
                 foreach (var registryKey in _registryKeys)
                 {
                     registryKeys.Add(RegistryViewHelper.Get32BitOr64BitRegistryKey(registryKey,
@@ -200,12 +200,14 @@ namespace TorroVia.Firefox.Models
                         result = result.Replace("(", "");
                     }
                 }
-
-                registryKeys.ForEach(key => key?.Dispose());
             }
             catch (Exception ex)
             {
                 _log?.Debug("Error, while identifing browser by key.", ex);
+            }
+            finally
+            {
+                registryKeys.ForEach(key => key?.Dispose());
             }
 
             return result;
